@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class testA : MonoBehaviour
+{
+    public void dosomething()
+    {
+        Debug.Log("testA.cs has done");
+    }
+}
