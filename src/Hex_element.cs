@@ -48,7 +48,7 @@ public class Hex_element : MonoBehaviour
             is_over_uncover_traversed = true;
 
             Hex_Data_this.Hex_cover_this = Hex_cover.uncovered;
-            if (Game_manager.Use_Ani_this == Use_Ani.Yes)
+            if (Game_manager.Use_Ani_this == Use_ani.YES)
             {
                 _start_copy_scale_ani();
             }
@@ -70,7 +70,7 @@ public class Hex_element : MonoBehaviour
         }
         if (Hex_Data_this.Hex_cover_this != Hex_cover.uncovered)
         {
-            if (Game_manager.Use_Ani_this == Use_Ani.Yes)
+            if (Game_manager.Use_Ani_this == Use_ani.YES)
             {
                 _start_copy_scale_ani();
             }
@@ -94,7 +94,7 @@ public class Hex_element : MonoBehaviour
                 _set_sprite();
                 if (! Hex_Data_this.is_dismantled)
                 {
-                    if (Game_manager.Game_Mode_this == Game_mode.Casual)
+                    if (Game_manager.Game_Mode_this == Game_mode.Traditional)
                     {
                         Hex_Data_this.Play_stage_control_this.invoke_game_over(Game_result.lose);
                     }
@@ -336,7 +336,7 @@ public class Hex_element : MonoBehaviour
     public void _set_mine_order()
     {
         List<Hex_order> Current_mine_orders=new List<Hex_order>();
-        if (Game_manager.Game_Mode_this == Game_mode.Casual)
+        if (Game_manager.Game_Mode_this == Game_mode.Traditional)
         {
             switch (Hex_Data_this.Hex_cover_this)
             {
@@ -562,7 +562,7 @@ public class Hex_element : MonoBehaviour
 
     public void _on_drag_begin()
     {
-        if (Game_manager.View_Control_Mode_this == View_Control_Mode.Fix_Mode)
+        if (Game_manager.View_Control_Mode_this == View_control_mode.Slide_screen)
         {
             content_ori_pos = Hex_Data_this.Play_stage_control_this.Content_rect.localPosition;
             mouse_ori_pos = Input.mousePosition;
@@ -572,7 +572,7 @@ public class Hex_element : MonoBehaviour
     public void _on_drag()
     {
         Debug.Log("IO");
-        if (Game_manager.View_Control_Mode_this == View_Control_Mode.Fix_Mode)
+        if (Game_manager.View_Control_Mode_this == View_control_mode.Slide_screen)
         {
             offset = Input.mousePosition - mouse_ori_pos;
 
@@ -598,7 +598,7 @@ public class Hex_element : MonoBehaviour
         };
 
         _set_sprite();//根据数据设置图片
-        if (Game_manager.Use_Ani_this == Use_Ani.Yes)
+        if (Game_manager.Use_Ani_this == Use_ani.YES)
         {
             clone = Instantiate(Hex_image_copy, transform, false);
             clone.GetComponent<Image>().sprite = image_this.sprite;

@@ -69,7 +69,7 @@ public class Play_stage_control : MonoBehaviour
     public int index_circle = 0;
     private bool good_start_done;
     public My_switch My_Switch_num_to_info;
-    public Dictionary<Vector3,Boom_slot> Boom_slots_this= new Dictionary<Vector3,Boom_slot>();
+    public Dictionary<Vector3,Boom_behv> Boom_slots_this= new Dictionary<Vector3,Boom_behv>();
    
     public void _set_center_group()
     {
@@ -1205,7 +1205,7 @@ public class Play_stage_control : MonoBehaviour
         {
             int step_0_temp_int = UnityEngine.Random.Range(0, Hex_Datas_Stage.Count);
             if (Hex_Datas_Stage[step_0_temp_int].Hex_State_this == Hex_state_discover.nai &&
-                Hex_Datas_Stage[step_0_temp_int].Mine_Count_Round_this == Mine_count_round.level_00
+                Hex_Datas_Stage[step_0_temp_int].Mine_Count_Round_this == Mine_count_round.Main_num0
                 )
             {
                 good_start_done = true;

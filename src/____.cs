@@ -163,12 +163,6 @@ public enum My_click_data
 #endregion
 #region 结构体
 [System.Serializable]
-public struct str_gb_pair
-{
-    public string item_ID;
-    public UnityEngine.GameObject item_GB;
-}
-[System.Serializable]
 public struct Tune_Track
 {
     public int[] values;
