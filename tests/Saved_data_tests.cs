@@ -3,33 +3,13 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
-public class Saved_data_tests : IDisposable
+public class Saved_data_tests : Example_test
 {
-    readonly string data_path = Path.Combine(Path.GetTempPath(), "hex_test_" + Guid.NewGuid().ToString("N"));
-
-    public Saved_data_tests()
-    {
-        Engine.Reset();
-        Application.persistentDataPath = data_path;
-        Game_manager.Records.Clear();
-        var manager = new GameObject("Game_manager").AddComponent<Game_manager>();
-        manager.file_root_dictionary = "/data";
-        manager.fonts_this = new Font[0];
-        Engine.Step();
-    }
-
-    public void Dispose()
-    {
-        Engine.Reset();
-        Directory.Delete(data_path, true);
-    }
-
     [Fact]
     public void Saved_options_and_records()
     {
-        Assert.True(Directory.Exists(data_path + "/data"));
+        _start(Game_mode.Traditional);
+        Assert.True(Directory.Exists(data_path + "/Hex_data"));
         Game_manager.View_Control_Mode_this = View_control_mode.Handle_left_mid;
         Game_manager.UI_Style_this = Texture_style.brief_dark;
         Game_manager.Use_Ani_this = Use_ani.NO;

@@ -12,13 +12,13 @@ namespace UnityEngine
 {
     public static class Resources
     {
-        //从程序旁的 Resources 目录读 <path>.png；没有则为 null
+        //从程序旁的 Resources 目录读 <path>.png；没有则为 null。贴图以路径为名，好看出是哪种风格
         public static T Load<T>(string path) where T : Object
         {
             string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".png");
             if (!File.Exists(file)) return null;
             Texture2D texture = Texture2D._from_png(File.ReadAllBytes(file));
-            texture.name = Path.GetFileNameWithoutExtension(file);
+            texture.name = path;
             return texture as T;
         }
     }

@@ -153,7 +153,7 @@ namespace UnityEngine
             if (methods.TryGetValue((type, name, parameter_count), out MethodInfo found)) return found;
             for (Type t = type; t != null && found == null; t = t.BaseType)
             {
-                found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                found = t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
                     .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == parameter_count);
             }
             return methods[(type, name, parameter_count)] = found;

@@ -160,6 +160,15 @@ namespace UnityEngine
             }
             return default;
         }
+        public T[] GetComponents<T>()
+        {
+            var found = new List<T>();
+            foreach (Component component in components)
+            {
+                if (component is T one) found.Add(one);
+            }
+            return found.ToArray();
+        }
         //为示例搭建场景：像 Unity 的序列化那样给公开的 List、数组、可序列化类字段空值
         public T AddComponent<T>() where T : Component, new()
         {

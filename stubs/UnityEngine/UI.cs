@@ -16,9 +16,16 @@ namespace UnityEngine.UI
         public Font font;
     }
 
+    //选中一项时改 value，并像 Unity 一样通知 onValueChanged
     public sealed class Dropdown : Behaviour
     {
-        public int value;
+        int _value;
+        public System.Action<int> onValueChanged;
+        public int value
+        {
+            get { return _value; }
+            set { _value = value; if (onValueChanged != null) onValueChanged(value); }
+        }
     }
 
     public sealed class ScrollRect : Behaviour
