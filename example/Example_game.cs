@@ -71,7 +71,7 @@ public static class Example_game
     //像 Unity 的持久监听那样调用物体上的方法；没有这个方法时设置同名的字段或属性（如 Dropdown 的 value）
     static string _send(string object_name, string member, string[] args)
     {
-        GameObject go = GameObject.Find(object_name);
+        GameObject go = object_name.StartsWith("hex/") ? _stage().Hex_Datas_Stage[int.Parse(object_name.Substring(4))].Hex_Element_this.gameObject : GameObject.Find(object_name);
         if (go == null) return "no active object " + object_name + "\n";
         bool called = false;
         foreach (Behaviour behaviour in go.GetComponents<Behaviour>())

@@ -313,7 +313,14 @@ public class Hex_element : MonoBehaviour
     //发送需要传送的Hex数据
     public  void _send_up_hex_data( )
     {
-        click_hex();
+        if (Game_manager.Game_Mode_this == Game_mode.New_play && Hex_Data_this.mine_Orders_this.Length > 0)//新模式下有指令的Hex交给菜单
+        {
+            Hex_Data_this.Play_stage_control_this.Hex_Menu_this._get_hex_data(Hex_Data_this);
+        }
+        else
+        {
+            click_hex();
+        }
     }
 
     //标记对应的Hex格子
@@ -499,7 +506,7 @@ public class Hex_element : MonoBehaviour
     {
         Hex_Data_this.Play_stage_control_this._uncover_six_bomb_08(Hex_Data_this);
     }
-    void _get_click()
+    public void _get_click()
     {
         switch (Hex_Data_this.Hex_State_this)
         {

@@ -96,6 +96,11 @@ public class Hex_menu : MonoBehaviour
         The_HD_sellect.Hex_Element_this._uncover();
         _close_menu();
     }
+    public void _use_current_hex()
+    {
+        The_HD_sellect.Hex_Element_this._get_click();
+        _close_menu();
+    }
     public void _mark_this_hex()
     {
         The_HD_sellect.Hex_Element_this._mark_this_hex();

@@ -273,6 +273,10 @@ public class Play_stage_control : MonoBehaviour
                     Bombs_count -= 1;
                 }
             }
+            //设置巧克力、拆除工具与人
+            _set_items(Hex_state_discover.Main_choco, Chocolate_count);
+            _set_items(Hex_state_discover.Main_dismantle, Dismantle_count);
+            _set_items(Hex_state_discover.Main_man, Aim_human_count);
             //设置新模式起点
             bool done = true;
             while(done)
@@ -283,6 +287,18 @@ public class Play_stage_control : MonoBehaviour
                     Hex_Datas_Stage[set_index].Hex_State_this = Hex_state_discover.Main_entry;
                     done = false;
                 }
+            }
+        }
+    }
+    void _set_items(Hex_state_discover in_state, int in_count)
+    {
+        while (in_count > 0)
+        {
+            int set_index = UnityEngine.Random.Range(0, Hex_count);
+            if (Hex_Datas_Stage[set_index].Hex_State_this == Hex_state_discover.nai)
+            {
+                Hex_Datas_Stage[set_index].Hex_State_this = in_state;
+                in_count -= 1;
             }
         }
     }
@@ -1343,6 +1359,7 @@ public class Play_stage_control : MonoBehaviour
         bombs_data.text = "炸弹：" + Ca_Bombs_count;
         dismantle_data.text = "拆除：" + Ca_Dismantle_count;
         chocolate_data.text = "巧克力：" + Ca_Chocolate_count;
+        _game_view_move(v3_offset);
         if (Input.GetKeyDown(KeyCode.G))
         {
             _test_circle();

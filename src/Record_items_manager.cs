@@ -168,6 +168,7 @@ public class Record_items_manager : MonoBehaviour
         }
         Record_Items.Clear();
         Records_to_display.Clear();
+        Game_manager._clear_all_record();
     }
     // Start is called before the first frame update
     void Start()

@@ -38,6 +38,7 @@ public class StateMachine {
         }
 
         //先退出上一个状态
+        previousState = currentState;
         if (previousState != null) {
             previousState._exit(previousData);
         }

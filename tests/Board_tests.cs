@@ -17,10 +17,7 @@ public class Board_tests : Example_test
         Assert.Equal(mines, stage.Hex_Datas_Stage.Count(hex => hex.Hex_State_this == Hex_state_discover.Main_mine));
         foreach (Hex_data hex in stage.Hex_Datas_Stage)
         {
-            Vector3 here = hex.Hex_Element_this.transform.localPosition;
-            int beside = stage.Hex_Datas_Stage.Count(other => other.Hex_State_this == Hex_state_discover.Main_mine
-                && System.Math.Abs((other.Hex_Element_this.transform.localPosition - here).magnitude - stage.hex_distance) < 1);
-            Assert.Equal(beside, (int)hex.Mine_Count_Round_this);
+            Assert.Equal(_beside(hex).Count(other => other.Hex_State_this == Hex_state_discover.Main_mine), (int)hex.Mine_Count_Round_this);
         }
         Assert.Equal(0, Engine.Exceptions);
     }

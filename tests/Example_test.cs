@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -11,6 +13,7 @@ using Xunit;
 /// </summary>
 public abstract class Example_test : IDisposable
 {
+    protected Play_stage_control stage;
     protected readonly string data_path = Path.Combine(Path.GetTempPath(), "hex_test_" + Guid.NewGuid().ToString("N"));
 
     protected Example_test()
@@ -43,7 +46,36 @@ public abstract class Example_test : IDisposable
         UnityEngine.Random.InitState(seed);
         Example_game._start(mode);
         _run("wait 1.5");
-        return GameObject.Find("Play_stage_control").GetComponent<Play_stage_control>();
+        stage = GameObject.Find("Play_stage_control").GetComponent<Play_stage_control>();
+        return stage;
+    }
+
+    protected int _find(Func<Hex_data, bool> match)
+    {
+        return stage.Hex_Datas_Stage.FindIndex(hex => match(hex));
+    }
+    protected Hex_data _hex(int index)
+    {
+        return stage.Hex_Datas_Stage[index];
+    }
+    protected static string _sprite(Hex_data hex)
+    {
+        return hex.Hex_Element_this.GetComponent<Image>().sprite.name.Replace("texture2d_group/", "");
+    }
+    //棋盘上与它相距一个 hex_distance 的格子
+    protected List<Hex_data> _beside(Hex_data hex)
+    {
+        Vector3 here = hex.Hex_Element_this.transform.position;
+        return stage.Hex_Datas_Stage.FindAll(other => Math.Abs((other.Hex_Element_this.transform.position - here).magnitude - stage.hex_distance) < 1);
+    }
+    protected static bool _covered(Hex_data hex)
+    {
+        return hex.Hex_cover_this != Hex_cover.uncovered;
+    }
+    //新模式：点开格子的菜单，选一项
+    protected void _menu(int index, string item)
+    {
+        _run("tap " + index, "send Hex_menu " + item, "wait 0.3");
     }
 
     protected string _run(params string[] lines)
