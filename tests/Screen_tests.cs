@@ -217,7 +217,8 @@ public class Screen_tests : Example_test
     public void Image_download()
     {
         _start(Game_mode.Traditional);
-        _run("wait 2");
+        System.Threading.Thread.Sleep(1000);
+        _run("wait 0.1");
         Assert.Null(GameObject.Find("_Test_").GetComponent<Image>().sprite);
         Assert.Equal(0, Engine.Exceptions);
     }

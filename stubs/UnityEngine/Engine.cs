@@ -121,7 +121,14 @@ namespace UnityEngine
         }
         internal static void Resume(Coroutine coroutine)
         {
-            if (!coroutine.routine.MoveNext())
+            bool more = false;
+            try { more = coroutine.routine.MoveNext(); }
+            catch (Exception e)
+            {
+                Exceptions++;
+                Console.Error.WriteLine(e);
+            }
+            if (!more)
             {
                 coroutines.Remove(coroutine);
                 return;
