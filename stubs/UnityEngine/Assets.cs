@@ -44,7 +44,7 @@ namespace UnityEngine
         }
     }
 
-    public enum SpriteMeshType { FullRect, Tight }
+    public enum SpriteMeshType { Tight }
 
     public sealed class Sprite : Object
     {

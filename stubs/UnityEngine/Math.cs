@@ -33,10 +33,7 @@ namespace UnityEngine
         public override string ToString() { return "(" + x.ToString("0.##") + ", " + y.ToString("0.##") + ", " + z.ToString("0.##") + ")"; }
     }
 
-    public struct Vector4
-    {
-        public float x, y, z, w;
-    }
+    public struct Vector4 { }
 
     public struct Color
     {
@@ -74,7 +71,7 @@ namespace UnityEngine
         public static float fixedDeltaTime { get; set; } = 0.02f;
     }
 
-    public enum KeyCode { None, Escape, G, P, Mouse0 }
+    public enum KeyCode { Escape, G, P, Mouse0 }
 
     public static class Input
     {
