@@ -20,18 +20,24 @@ public abstract class Example_test : IDisposable
     {
         Application.persistentDataPath = data_path;
         Engine.Exceptions = 0;
-        Game_manager.Records.Clear();
-        Game_manager.Best_record_cha = new Record(new DateTime(), Game_mode.Challenge, Game_result.end, 0, 0);
-        Game_manager.Best_record_new = new Record(new DateTime(), Game_mode.New_play, Game_result.end, 0, 0);
+        Game_manager._clear_all_record();
         Game_manager.Hex_group_count = 5;
         Game_manager.Mine_count = 10;
+        Game_manager.ani_time = 0.05f;
+        _default_options();
+    }
+
+    //八项设置回到默认值
+    protected static void _default_options()
+    {
         Game_manager.View_Control_Mode_this = View_control_mode.Slide_screen;
         Game_manager.UI_Style_this = Texture_style.brief_light;
         Game_manager.Use_Ani_this = Use_ani.YES;
+        Game_manager.Use_Sound_this = Use_sound.YES;
         Game_manager.Use_Music_this = Use_music.YES;
         Game_manager.New_Player_this = New_player.YES;
         Game_manager.Game_Language_this = Game_language.Chinese;
-        Game_manager.ani_time = 0.05f;
+        Game_manager.Show_Thanks_List_this = Show_thanks_list.Yes;
     }
 
     public void Dispose()

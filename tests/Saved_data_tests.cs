@@ -23,14 +23,7 @@ public class Saved_data_tests : Example_test
         Game_manager._save_option();
         Game_manager._save_record();
 
-        Game_manager.View_Control_Mode_this = View_control_mode.Slide_screen;
-        Game_manager.UI_Style_this = Texture_style.brief_light;
-        Game_manager.Use_Ani_this = Use_ani.YES;
-        Game_manager.Use_Sound_this = Use_sound.YES;
-        Game_manager.Use_Music_this = Use_music.YES;
-        Game_manager.New_Player_this = New_player.YES;
-        Game_manager.Game_Language_this = Game_language.Chinese;
-        Game_manager.Show_Thanks_List_this = Show_thanks_list.Yes;
+        _default_options();
         Game_manager.Records.Clear();
         Game_manager._read_option();
         Game_manager._read_record();
