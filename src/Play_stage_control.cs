@@ -316,10 +316,13 @@ public class Play_stage_control : MonoBehaviour
                 Hex_Datas_Stage[set_index].Hex_State_this = Hex_state_discover.Main_mine;
                 in_hex_data.Hex_State_this = Hex_state_discover.nai;
                 Hex_Datas_Mine.Add(Hex_Datas_Stage[set_index]);
+                Hex_Datas_Unmine_Covered.Remove(Hex_Datas_Stage[set_index]);
                 Mine_count -= 1;
             }
 
         }
+        Hex_Datas_Mine.Remove(in_hex_data);
+        _set_mine_round_count();
     }
     /// <summary>
     /// 设置六边格子的坐标
@@ -1242,6 +1245,7 @@ public class Play_stage_control : MonoBehaviour
         Hex_Datas_Stage.Clear();
         Hex_Datas_Mine.Clear();
         Hex_Datas_Unmine_Covered.Clear();
+        Hex_circle_groups.Clear();
     }
     /// <summary>
     /// 寻找最近的格子并返回坐标
@@ -1253,7 +1257,7 @@ public class Play_stage_control : MonoBehaviour
         Vector3 v3_q,v3_tem;
         v3_tem = new Vector3();
         Hex_data hex_data_this = new Hex_data();
-        float v3_magn = 1000f;
+        float v3_magn = float.MaxValue;
         for(int i = 0;i< Hex_Datas_Stage.Count;i++)
         {
             //数值
@@ -1366,6 +1370,7 @@ public class Play_stage_control : MonoBehaviour
         }
         if (Input.GetKeyDown(KeyCode.Escape))
         {
+            menu_is_on = true;
             Ani_this.SetBool("menu_on", true);
         }
 

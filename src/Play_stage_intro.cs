@@ -50,7 +50,7 @@ public class Play_stage_intro : MonoBehaviour
     {
         for (int i = 0; i < GBS_to_delay.Length; i++)
         {
-            GBS_to_delay[i].gameObject.SetActive(true);
+            GBS_to_delay[i].gameObject.SetActive(false);
         }
     }
 

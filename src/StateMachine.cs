@@ -40,7 +40,7 @@ public class StateMachine {
         //先退出上一个状态
         previousState = currentState;
         if (previousState != null) {
-            previousState._exit(previousData);
+            previousState._exit(previousData ?? dataEvent);
         }
 
         //待赋予的状态赋予当前状态

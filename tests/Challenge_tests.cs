@@ -26,6 +26,9 @@ public class Challenge_tests : Example_test
         Assert.Equal((6, 2, 2, score + 1000), (Game_manager.Hex_group_count, stage.Game_level, stage.Game_round, stage.Ca_Score));
         Assert.Equal(91, stage.Hex_Datas_Stage.Count);
         Assert.Equal((int)(91 * (0.1f + 0.015f * 2)), stage.Hex_Datas_Stage.Count(hex => hex.Hex_State_this == Hex_state_discover.Main_mine));
+        //G 在本轮的六圈之间切换，第六次回到第一圈
+        _run("key G", "key G", "key G", "key G", "key G", "key G");
+        Assert.Equal(stage.Hex_circle_groups[0], stage.Hex_Datas_Stage.Where(hex => hex.Hex_Element_this.gameObject.activeSelf));
         Assert.Equal(0, Engine.Exceptions);
     }
 

@@ -149,6 +149,22 @@ public class New_play_tests : Example_test
     }
 
     [Fact]
+    public void A_bomb_dropped_far_from_the_moved_board_blows_the_nearest_hex()
+    {
+        _start(Game_mode.New_play);
+        _run("send Play_stage_control Ca_Bombs_count 2", "mouse 500 500", "send hex/3 _on_drag_begin", "mouse 3500 500", "send hex/3 _on_drag");
+        //在屏幕空处放下，离每个格子都超过 1000
+        _run("mouse 540 860", "send Boom_display _OnBeginDrag", "mouse 600 860", "send Boom_display _OnDrag", "send Boom_display _OnEndDrag", "wait 0.1");
+        Hex_data nearest = stage.Hex_Datas_Stage.OrderBy(hex => (hex.Hex_Element_this.transform.position - new Vector3(60, 0, 0)).magnitude).First();
+        Assert.True(nearest.is_dismantled);
+        Assert.Empty(stage.Boom_Display_this.Boom_Behvs_this);
+        Hex_data next = _hex(_find(_covered));
+        _drop_bomb(next);
+        Assert.True(next.is_dismantled);
+        Assert.Equal(0, Engine.Exceptions);
+    }
+
+    [Fact]
     public void A_cancelled_bomb_and_a_bomb_on_an_occupied_hex_are_refunded()
     {
         _start(Game_mode.New_play);

@@ -55,7 +55,7 @@ public class Screen_tests : Example_test
         Example_game._start(Game_mode.Traditional);
         _run("wait 0.1");
         Assert.Equal("status bar: dimmed True, Visible", _line("status bar"));
-        Assert.Contains("com.unity3d.player.UnityPlayer.currentActivity.getWindow().getDecorView().setSystemUiVisibility(4096)", AndroidJavaObject.calls);
+        Assert.Contains("com.unity3d.player.UnityPlayer.currentActivity.getWindow().getDecorView().setSystemUiVisibility(4102)", AndroidJavaObject.calls);
         Assert.Contains("decorView.Call(setSystemUiVisibility", _line("text Canvas_o/Text_new"));
         Assert.Contains("getDecorView", _line("text Canvas_o/Text_old"));
     }
@@ -66,7 +66,7 @@ public class Screen_tests : Example_test
         _start(Game_mode.Challenge);
         _run("key Escape");
         Assert.Equal(true, stage.Ani_this.parameters["menu_on"]);
-        _run("send Play_stage_control _get_menu", "send Play_stage_control _get_menu");
+        _run("send Play_stage_control _get_menu");
         Assert.Equal(false, stage.Ani_this.parameters["menu_on"]);
         _run("send Play_stage_control _go_set true");
         Assert.Equal(true, stage.Ani_this.parameters["option_on"]);
@@ -189,9 +189,9 @@ public class Screen_tests : Example_test
     public void Intro()
     {
         _start(Game_mode.Traditional);
-        Assert.Equal("open: Intro_mask, Intro_skip, Bomb_buttons, Intro_page_0", _line("open"));
+        Assert.Equal("open: Intro_mask, Intro_skip, Intro_page_0", _line("open"));
         _run("send Intro _click_next_intro");
-        Assert.Equal("open: Intro_mask, Intro_skip, Bomb_buttons, Intro_page_1", _line("open"));
+        Assert.Equal("open: Intro_mask, Intro_skip, Intro_page_1", _line("open"));
         _run("send Intro _click_skip");
         Assert.Equal("open: Bomb_buttons", _line("open"));
         Assert.Equal(New_player.NO, Game_manager.New_Player_this);
@@ -256,10 +256,11 @@ public class Screen_tests : Example_test
             machine._Update();
             machine.ChangeState(new State_run(), new State_event { data = "3" }, new State_event { data = "4" });
             Assert.Same(idle, machine.PreviousState);
+            machine.ChangeState(new State_walk(), new State_event { data = "5" });
             machine._Isstop = true;
             machine._Update();
         }
         finally { Console.SetError(error); }
-        Assert.Equal(new[] { "角色闲置-进入1", "角色闲置-执行1", "动画机进入闲置动画", "角色闲置-退出4", "角色奔跑-进入3", "状态机已经停止", "" }, log.ToString().Split(Environment.NewLine));
+        Assert.Equal(new[] { "角色闲置-进入1", "角色闲置-执行1", "动画机进入闲置动画", "角色闲置-退出4", "角色奔跑-进入3", "角色奔跑-退出3", "角色行走-进入5", "状态机已经停止", "" }, log.ToString().Split(Environment.NewLine));
     }
 }

@@ -64,6 +64,23 @@ public class Traditional_tests : Example_test
     }
 
     [Fact]
+    public void A_first_tap_on_a_mine_moves_it_and_recounts_the_board()
+    {
+        _start(Game_mode.Traditional);
+        _run("send Play_stage_control _game_restart", "wait 0.1");
+        stage = GameObject.Find("Play_stage_control").GetComponent<Play_stage_control>();
+        int mine = _find(hex => hex.Hex_State_this == Hex_state_discover.Main_mine);
+
+        //在好的开局之前双击地雷
+        _run("tap " + mine, "tap " + mine, "wait 1");
+        Assert.Equal(Hex_state_discover.nai, _hex(mine).Hex_State_this);
+        Assert.Equal(stage.Hex_Datas_Stage.Where(hex => hex.Hex_State_this == Hex_state_discover.Main_mine), stage.Hex_Datas_Mine.OrderBy(stage.Hex_Datas_Stage.IndexOf));
+        Assert.Equal(stage.Hex_Datas_Stage.Where(hex => _covered(hex) && hex.Hex_State_this == Hex_state_discover.nai), stage.Hex_Datas_Unmine_Covered);
+        Assert.All(stage.Hex_Datas_Stage, hex => Assert.Equal(_beside(hex).Count(other => other.Hex_State_this == Hex_state_discover.Main_mine), (int)hex.Mine_Count_Round_this));
+        Assert.False(stage.GB_all_mask.activeSelf);
+    }
+
+    [Fact]
     public void A_double_tap_on_a_number_uncovers_its_neighbours_but_the_marked_mines()
     {
         _start(Game_mode.Traditional);
