@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -99,12 +100,18 @@ public static class Example_game
         return sprite == null ? "none" : sprite.name.Replace("texture2d_group/", "");
     }
 
+    //物体及其子物体，按层级的次序：父物体在前，子物体按兄弟次序
+    static IEnumerable<GameObject> _hierarchy(Transform parent)
+    {
+        return new[] { parent.gameObject }.Concat(parent.Cast<Transform>().SelectMany(_hierarchy));
+    }
+
     //屏幕上显示的内容
     static string _show()
     {
         var screen = new StringBuilder();
         screen.AppendLine("scene " + SceneManager.GetActiveScene().name + ", time " + Time.time.ToString("f2", CultureInfo.InvariantCulture) + " s");
-        GameObject[] shown = Engine.Objects.Where(go => go.activeInHierarchy).ToArray();
+        GameObject[] shown = Engine.Objects.Where(go => go.transform.parent == null).SelectMany(go => _hierarchy(go.transform)).Where(go => go.activeInHierarchy).ToArray();
         foreach (Text label in shown.Select(go => go.GetComponent<Text>()).Where(label => label != null && label.enabled))
         {
             string parent = label.transform.parent == null ? "" : label.transform.parent.name + "/";
@@ -117,6 +124,10 @@ public static class Example_game
             Hex_element hex = stage.Hex_Datas_Stage[i].Hex_Element_this;
             string hidden = hex.gameObject.activeInHierarchy ? "" : " hidden";
             screen.AppendLine("hex " + i + " row " + stage.Hex_Datas_Stage[i].row_num + " " + _sprite_name(hex.GetComponent<Image>().sprite) + " at " + hex.transform.position + hidden);
+        }
+        foreach (Image image in shown.Where(go => go.GetComponent<Texture_setter>() != null).Select(go => go.GetComponent<Image>()))
+        {
+            screen.AppendLine("image " + image.name + " " + _sprite_name(image.sprite));
         }
         var open = Example_scenes.Panels.Where(go => go != null && go.activeInHierarchy && (go.GetComponent<Image>() == null || go.GetComponent<Image>().enabled));
         screen.AppendLine("open: " + string.Join(", ", open.Select(go => go.name)));

@@ -17,7 +17,7 @@ namespace UnityEngine
         {
             string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".png");
             if (!File.Exists(file)) return null;
-            Texture2D texture = Texture2D._from_png(File.ReadAllBytes(file));
+            Texture2D texture = Texture2D._from_image(File.ReadAllBytes(file));
             texture.name = path;
             return texture as T;
         }
@@ -31,14 +31,22 @@ namespace UnityEngine
 
     public sealed class Texture2D : Texture
     {
-        //宽高取自 PNG 的 IHDR 块
-        internal static Texture2D _from_png(byte[] bytes)
+        //宽高取自 PNG 的 IHDR 块，或 JPEG 的帧起始段（SOF0-SOF15，C4、C8、CC 不是）
+        internal static Texture2D _from_image(byte[] bytes)
         {
             var texture = new Texture2D();
             if (bytes.Length >= 24 && bytes[1] == 'P' && bytes[2] == 'N' && bytes[3] == 'G')
             {
                 texture.width = bytes[16] << 24 | bytes[17] << 16 | bytes[18] << 8 | bytes[19];
                 texture.height = bytes[20] << 24 | bytes[21] << 16 | bytes[22] << 8 | bytes[23];
+            }
+            for (int i = 2; bytes.Length > 1 && bytes[0] == 0xFF && bytes[1] == 0xD8 && i + 8 < bytes.Length && bytes[i] == 0xFF; i += 2 + (bytes[i + 2] << 8 | bytes[i + 3]))
+            {
+                int marker = bytes[i + 1];
+                if (marker < 0xC0 || marker > 0xCF || marker == 0xC4 || marker == 0xC8 || marker == 0xCC) continue;
+                texture.height = bytes[i + 5] << 8 | bytes[i + 6];
+                texture.width = bytes[i + 7] << 8 | bytes[i + 8];
+                break;
             }
             return texture;
         }
@@ -120,7 +128,7 @@ namespace UnityEngine
         public WWW(string url) { download = client.GetByteArrayAsync(url); }
         public bool isDone { get { return download.IsCompleted; } }
         public string error { get { return download.IsCompletedSuccessfully ? null : download.Exception?.InnerException?.Message ?? "not done"; } }
-        public Texture2D texture { get { return Texture2D._from_png(download.Result); } }
+        public Texture2D texture { get { return Texture2D._from_image(download.Result); } }
     }
 
     //安卓接口的替身：记下每个调用，返回代表结果的对象
