@@ -40,13 +40,17 @@ namespace UnityEngine
                 texture.width = bytes[16] << 24 | bytes[17] << 16 | bytes[18] << 8 | bytes[19];
                 texture.height = bytes[20] << 24 | bytes[21] << 16 | bytes[22] << 8 | bytes[23];
             }
-            for (int i = 2; bytes.Length > 1 && bytes[0] == 0xFF && bytes[1] == 0xD8 && i + 8 < bytes.Length && bytes[i] == 0xFF; i += 2 + (bytes[i + 2] << 8 | bytes[i + 3]))
+            else if (bytes.Length > 1 && bytes[0] == 0xFF && bytes[1] == 0xD8)
             {
-                int marker = bytes[i + 1];
-                if (marker < 0xC0 || marker > 0xCF || marker == 0xC4 || marker == 0xC8 || marker == 0xCC) continue;
-                texture.height = bytes[i + 5] << 8 | bytes[i + 6];
-                texture.width = bytes[i + 7] << 8 | bytes[i + 8];
-                break;
+                //逐段跳过：每段以 FF、标记、两字节的段长开头
+                for (int i = 2; i + 8 < bytes.Length && bytes[i] == 0xFF; i += 2 + (bytes[i + 2] << 8 | bytes[i + 3]))
+                {
+                    int marker = bytes[i + 1];
+                    if (marker < 0xC0 || marker > 0xCF || marker == 0xC4 || marker == 0xC8 || marker == 0xCC) continue;
+                    texture.height = bytes[i + 5] << 8 | bytes[i + 6];
+                    texture.width = bytes[i + 7] << 8 | bytes[i + 8];
+                    break;
+                }
             }
             return texture;
         }
