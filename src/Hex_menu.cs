@@ -43,6 +43,10 @@ public class Hex_menu : MonoBehaviour
         {
             Items_can.localPosition = in_hexdata.Hex_Element_this.transform.localPosition;
             Image_this.enabled = true;
+            for (int i = 0; i < The_current_items.Count; i++)//关闭上一格的菜单选项
+            {
+                The_current_items[i].SetActive(false);
+            }
             The_current_items.Clear();//移除全部当前显示的菜单选项
             for (int i = 0; i < in_hexdata.mine_Orders_this.Length; i++)//添加全部当前的菜单选项
             {

@@ -947,8 +947,8 @@ public class Play_stage_control : MonoBehaviour
     }
     public void start_uncover_all_mine()
     {
-        StopCoroutine(_uncover_all_mine());
-        StartCoroutine(_uncover_all_mine());
+        StopCoroutine("_uncover_all_mine");
+        StartCoroutine("_uncover_all_mine");
     }
     public void _set_hexs_orders()
     {
@@ -1219,7 +1219,8 @@ public class Play_stage_control : MonoBehaviour
     }
     void _invoke_good_start()
     {
-        good_start_done = false;
+        //没有空的0格时不自动开局，以免无限循环
+        good_start_done = !Hex_Datas_Stage.Exists(hex => hex.Hex_State_this == Hex_state_discover.nai && hex.Mine_Count_Round_this == Mine_count_round.Main_num0);
         while (!good_start_done)
         {
             int step_0_temp_int = UnityEngine.Random.Range(0, Hex_Datas_Stage.Count);

@@ -55,6 +55,8 @@ public class System_piano : MonoBehaviour
     public void _invoke_tune_play(List<Tune_Track> in_tune_tracks, float time_delay, float time_repeat)
     {
         Tune_Tracks_start = in_tune_tracks;
+        CancelInvoke("_random_to_play");
+        index_beat = 0;
 
         InvokeRepeating("_random_to_play", time_delay, time_repeat);
     }

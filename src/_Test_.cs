@@ -36,6 +36,7 @@ public class _Test_ : MonoBehaviour
             //当前Image的Sprite=上述Sprite
             Image_this.sprite = Sprite;           
         }
+        www.Dispose();
     }
     /// <summary>
     /// 通过协程调用一个函数来给Image纹理赋图片，实现异步加载

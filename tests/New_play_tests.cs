@@ -24,7 +24,9 @@ public class New_play_tests : Example_test
         int choco = _find(hex => _covered(hex) && hex.Hex_State_this == Hex_state_discover.Main_choco);
         _run("tap " + choco);
         Assert.Contains("open: Hex_menu, Item_uncover, Item_mark, Item_dismantle,", _run("show"));
-        _run("send Hex_menu _uncover_current_hex", "wait 0.3", "tap " + choco);
+        _run("send Hex_menu _uncover_current_hex", "wait 0.3");
+        //另一格的菜单开着时点它：只剩它的选项
+        _run("tap " + _find(hex => _covered(hex) && hex.mine_Orders_this.Length > 0), "tap " + choco);
         Assert.Contains("open: Hex_menu, Item_use,", _run("show"));
         _run("send Hex_menu _use_current_hex", "wait 0.1");
         Assert.Equal(1, stage.Ca_Chocolate_count);

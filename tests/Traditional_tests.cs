@@ -64,6 +64,19 @@ public class Traditional_tests : Example_test
     }
 
     [Fact]
+    public void A_board_with_no_empty_zero_starts_without_the_good_start()
+    {
+        Game_manager.Mine_count = 55;
+        _start(Game_mode.Traditional);
+        Assert.DoesNotContain(stage.Hex_Datas_Stage, hex => hex.Hex_State_this == Hex_state_discover.nai && hex.Mine_Count_Round_this == Mine_count_round.Main_num0);
+        Assert.All(stage.Hex_Datas_Stage, hex => Assert.True(_covered(hex)));
+
+        int hex = _find(one => one.Hex_State_this == Hex_state_discover.nai);
+        _run("tap " + hex, "tap " + hex, "wait 0.3");
+        Assert.False(_covered(_hex(hex)));
+    }
+
+    [Fact]
     public void A_first_tap_on_a_mine_moves_it_and_recounts_the_board()
     {
         _start(Game_mode.Traditional);

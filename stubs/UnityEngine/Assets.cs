@@ -133,6 +133,7 @@ namespace UnityEngine
         public bool isDone { get { return download.IsCompleted; } }
         public string error { get { return download.IsCompletedSuccessfully ? null : download.Exception?.InnerException?.Message ?? "not done"; } }
         public Texture2D texture { get { return Texture2D._from_image(download.Result); } }
+        public void Dispose() { }
     }
 
     //安卓接口的替身：记下每个调用，返回代表结果的对象

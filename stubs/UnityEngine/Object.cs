@@ -245,9 +245,19 @@ namespace UnityEngine
             MethodInfo method = Engine.Find_method(GetType(), methodName, 1);
             return StartCoroutine((IEnumerator)method.Invoke(this, new[] { value }));
         }
+        public Coroutine StartCoroutine(string methodName)
+        {
+            Coroutine coroutine = StartCoroutine((IEnumerator)Engine.Find_method(GetType(), methodName, 0).Invoke(this, null));
+            coroutine.method = methodName;
+            return coroutine;
+        }
         public void StopCoroutine(IEnumerator routine)
         {
             Engine.coroutines.RemoveAll(coroutine => coroutine.routine == routine);
+        }
+        public void StopCoroutine(string methodName)
+        {
+            Engine.coroutines.RemoveAll(coroutine => coroutine.owner == this && coroutine.method == methodName);
         }
     }
 
@@ -255,6 +265,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
+        internal string method;
         internal object waiting;
         internal float resume_time;
         internal int frame;
