@@ -81,7 +81,7 @@ public class Hex_element : MonoBehaviour
                 Hex_Data_this.Play_stage_control_this._enable_six_round(Hex_Data_this);//可以使用6量格雷
                 _set_sprite();
 
-                if (Hex_Data_this.Mine_Count_Round_this == 0)//若为数字0则外圈6量格雷揭开一圈
+                if (Hex_Data_this.Mine_Count_Round_this == Mine_count_round.Main_num0)//若为数字0则外圈6量格雷揭开一圈
                 {
                     Invoke("_invoke_uncover_six_round", Game_manager.ani_time);
                 }
@@ -456,12 +456,7 @@ public class Hex_element : MonoBehaviour
                 Game_manager.Hex_group_count = 15;
             }
         }
-        Hex_Data_this.Play_stage_control_this.Ca_Score
-            +=
-            Hex_Data_this.Play_stage_control_this.Game_round
-            *
-            1000
-            ;
+        Hex_Data_this.Play_stage_control_this.Ca_Score += Hex_Data_this.Play_stage_control_this.Game_round * 1000;
         Hex_Data_this.Play_stage_control_this.Game_level += 1;
         Hex_Data_this.Play_stage_control_this.Game_round += 1;
         if (Hex_Data_this.Play_stage_control_this.Game_level > 10)
@@ -542,12 +537,7 @@ public class Hex_element : MonoBehaviour
                         Game_manager.Hex_group_count = 15;
                     }
                 }
-                Hex_Data_this.Play_stage_control_this.Ca_Score
-                    +=
-                    Hex_Data_this.Play_stage_control_this.Game_round
-                    *
-                    1000
-                    ;
+                Hex_Data_this.Play_stage_control_this.Ca_Score += Hex_Data_this.Play_stage_control_this.Game_round * 1000;
                 Hex_Data_this.Play_stage_control_this.Game_level += 1;
                 Hex_Data_this.Play_stage_control_this.Game_round += 1;
                 if (Hex_Data_this.Play_stage_control_this.Game_level > 10)

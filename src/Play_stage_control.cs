@@ -365,11 +365,11 @@ public class Play_stage_control : MonoBehaviour
 
             if (row_num >= 0)
             {
-                Hex_Datas_Stage[j].Hex_Element_this.transform.localPosition = (Vector3)(v2_origin_start + (Mathf.Abs(Hex_Datas_Stage[j].row_num) * v2_02) + (Mathf.Abs(Hex_Datas_Stage[j].row_ind) * v2_03));
+                Hex_Datas_Stage[j].Hex_Element_this.transform.localPosition = v2_origin_start + (Mathf.Abs(Hex_Datas_Stage[j].row_num) * v2_02) + (Mathf.Abs(Hex_Datas_Stage[j].row_ind) * v2_03);
             }
             else
             {
-                Hex_Datas_Stage[j].Hex_Element_this.transform.localPosition = (Vector3)(v2_origin_start + (Mathf.Abs(Hex_Datas_Stage[j].row_num) * v2_04) + (Mathf.Abs(Hex_Datas_Stage[j].row_ind) * v2_03));
+                Hex_Datas_Stage[j].Hex_Element_this.transform.localPosition = v2_origin_start + (Mathf.Abs(Hex_Datas_Stage[j].row_num) * v2_04) + (Mathf.Abs(Hex_Datas_Stage[j].row_ind) * v2_03);
             }
             int how_many_start = Game_manager.Hex_group_count - Mathf.Abs(Hex_Datas_Stage[j].row_num) - 1;
             int how_many_end = Game_manager.Hex_group_count + (Game_manager.Hex_group_count - 1) - Mathf.Abs(Hex_Datas_Stage[j].row_num);
@@ -968,7 +968,7 @@ public class Play_stage_control : MonoBehaviour
         GB_all_mask.SetActive(false);
         if (!Game_manager.game_over)
         {
-            if ((int)this_GR >= 1)
+            if (this_GR >= Game_result.win)
             {
                 Ani_this.SetBool("win_in", true);
             }
@@ -980,8 +980,7 @@ public class Play_stage_control : MonoBehaviour
             Ani_this_sub.SetInteger("game_result", (int)this_GR);
             is_timing = false;
             Game_manager.game_over = true;
-            DateTime t = (DateTime)System.DateTime.Now;
-            Record _record = new Record(t, Game_manager.Game_Mode_this, this_GR, Ca_cost_time, Ca_Score);
+            Record _record = new Record(DateTime.Now, Game_manager.Game_Mode_this, this_GR, Ca_cost_time, Ca_Score);
             if (Game_manager.Game_Mode_this == Game_mode.Challenge)
             {
                 
