@@ -134,8 +134,7 @@ public class Game_manager : MonoBehaviour
                         SR.Close();
 
                         //第二步：利用JSON类，解析JSON类型的数据
-                        JsonData jsondata = new JsonData();
-                        jsondata = JsonMapper.ToObject(_datainf);
+                        JsonData jsondata = JsonMapper.ToObject(_datainf);
 
                         //第三步：把解析的JSON数据赋值给变量
                         int _int_enum = 0;
@@ -240,8 +239,7 @@ public class Game_manager : MonoBehaviour
                         SR.Close();
 
                         //第二步：利用JSON类，解析JSON类型的数据
-                        JsonData jsondata = new JsonData();
-                        jsondata = JsonMapper.ToObject(_datainf);
+                        JsonData jsondata = JsonMapper.ToObject(_datainf);
 
                         //第三步：把解析的JSON数据赋值给变量
                         int _record_count = 0;
@@ -356,10 +354,10 @@ public class Game_manager : MonoBehaviour
 
         public static Texture2D _get_texture2d_by_name(string in_name)
         {
-                string _s1 = UI_Style_this.ToString();
-                Texture2D _t2d01 = Resources.Load<Texture2D>("texture2d_group/" + in_name);
-                Debug.Log("texture2d_group/" + _s1 + "/" + in_name);
-                return _t2d01;
+                string _style = UI_Style_this.ToString();
+                Texture2D _t2d = Resources.Load<Texture2D>("texture2d_group/" + in_name);
+                Debug.Log("texture2d_group/" + _style + "/" + in_name);
+                return _t2d;
         }
 
         public static void _change_textures_group()

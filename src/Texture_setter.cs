@@ -13,9 +13,8 @@ public class Texture_setter : MonoBehaviour
     {
         Texture2D t2d = Game_manager._get_texture2d_by_name(Game_manager.UI_Style_this.ToString() + "/" + texture_standard_name);
 
-        Sprite temp_sprite = Sprite.Create(t2d, new Rect(0, 0, t2d.width, t2d.height), new Vector2(0.5f, 0.5f),
+        Image_this.sprite = Sprite.Create(t2d, new Rect(0, 0, t2d.width, t2d.height), new Vector2(0.5f, 0.5f),
             100, 1, SpriteMeshType.Tight, border);
-        Image_this.sprite = temp_sprite;
     }
     void Start()
     {
