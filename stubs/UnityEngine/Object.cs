@@ -251,10 +251,6 @@ namespace UnityEngine
             coroutine.method = methodName;
             return coroutine;
         }
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Engine.coroutines.RemoveAll(coroutine => coroutine.routine == routine);
-        }
         public void StopCoroutine(string methodName)
         {
             Engine.coroutines.RemoveAll(coroutine => coroutine.owner == this && coroutine.method == methodName);
